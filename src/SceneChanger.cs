@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class SceneChanger : MonoBehaviour
+{
+    
+    //ゲームシーンへ
+    public void ChangeScene(string sceneName) {
+    }
+}
