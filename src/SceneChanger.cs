@@ -6,5 +6,6 @@ public class SceneChanger : MonoBehaviour
     
     //ゲームシーンへ
     public void ChangeScene(string sceneName) {
+        SceneManager.LoadScene(sceneName);
     }
 }
