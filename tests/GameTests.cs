@@ -14,17 +14,20 @@ using Round = GGJ25.Controllers.Bubble.Bubble;
 // The engine stand-in is one state for the process: its tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class GameTests
+public class GameTests : IDisposable
 {
     private readonly StringWriter log = new StringWriter();
+    private readonly DirectoryInfo sheets = Directory.CreateTempSubdirectory();
 
     public GameTests()
     {
-        Environment.SetEnvironmentVariable("GSSA_SHEETS", Directory.CreateTempSubdirectory().FullName);
+        Environment.SetEnvironmentVariable("GSSA_SHEETS", sheets.FullName);
         Console.SetOut(log);
         UnityEngine.Random.InitState(7);
         Scenes.Register();
     }
+
+    public void Dispose() => sheets.Delete(true);
 
     private static void Run(float seconds)
     {

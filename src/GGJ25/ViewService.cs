@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 namespace GGJ25
 {
     /// <summary>
-    /// 画面遷移: each view is the scene named after the controller that holds its Context class
+    /// Changes the view: each view is the scene named after the controller that holds its Context class.
     /// </summary>
     public class ViewService
     {
