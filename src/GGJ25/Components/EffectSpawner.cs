@@ -3,7 +3,7 @@ using UnityEngine;
 namespace GGJ25.Components
 {
     /// <summary>
-    /// バブルが弾けたときのエフェクトを出す
+    /// Plays the effect where a bubble pops.
     /// </summary>
     public class EffectSpawner : MonoBehaviour
     {
