@@ -40,12 +40,13 @@ public static class Scenes
         wallEye.transform.position = new Vector3(0, 4, 0);
         wallEye.AddComponent<CircleCollider2D>();
 
+        // The engine sets no order for Start: here the game controller's runs before the spawner's.
+        new GameObject("GameController").AddComponent<GameController>();
         BubbleSpawner spawner = new GameObject("BubbleSpawner").AddComponent<BubbleSpawner>();
         Set(spawner, "bubblePool", pool);
         Set(spawner, "crabMouthPosition", crab.transform);
         Set(spawner, "crabMovement", crab);
         Set(spawner, "wallEyePosition", wallEye.transform);
-        new GameObject("GameController").AddComponent<GameController>();
 
         GameTimer timer = new GameObject("GameTimer").AddComponent<GameTimer>();
         Set(timer, "timerText", new GameObject("TimerText").AddComponent<TextMeshProUGUI>());

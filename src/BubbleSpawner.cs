@@ -15,7 +15,8 @@ public class BubbleSpawner : MonoBehaviour
     void Start()
     {
       // 初期レベルを設定
-            ApplySpawnLevel(1); // 初期レベルは1
+            if (spawnInterval <= 0f) // unless the game controller's Start has set the chosen level already
+                ApplySpawnLevel(1); // 初期レベルは1
 
             // Without all four references the coroutine never starts, so no bubbles appear.
             if (bubblePool == null || crabMouthPosition == null || crabMovement == null || wallEyePosition == null)

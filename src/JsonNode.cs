@@ -150,8 +150,8 @@ public class JsonNode : IEnumerable<JsonNode>, IDisposable
         }
         else
         {
-            // For a scalar, the enumeration yields one null element instead of being empty.
-            yield return null as JsonNode;
+            // A scalar has no elements.
+            yield break;
         }
     }
 
