@@ -17,10 +17,10 @@ public class RankingManager : MonoBehaviour
     private const int SCORE_TO_SHOW = 3;
 
     [SerializeField]
-    private Text[] rankingScores = new Text[3];
+    private Text[] rankingScores = new Text[SCORE_TO_SHOW];
 
     [SerializeField]
-    private Text[] rankingNames = new Text[3];
+    private Text[] rankingNames = new Text[SCORE_TO_SHOW];
 
     /// <summary>
     /// プレイヤーのスコア
